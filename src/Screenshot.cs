@@ -59,7 +59,7 @@ public class Screenshot : MonoBehaviour
         {
             // Folder to store the screenshots
             folderPath = Application.dataPath.Remove(Application.dataPath.Length - 6)
-                + "Screenshots/" + Resolution.ToString().Remove(0, 1) + "/";
+                + "Screenshots/" + Resolution.ToString().Trim('_') + "/";
 
             // Create the folder if it does not exist
             if (!Directory.Exists(folderPath))
