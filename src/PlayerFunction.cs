@@ -67,7 +67,7 @@ public class PlayerFunction : MonoBehaviour
             {
                 // Uses the first touch's finger id so that taps landing on UI buttons do not also
                 // jump.
-                if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 {
                     // One tap jumps; a second tap in the air jumps again; both flags stay set
                     // until a wheel landing clears them.

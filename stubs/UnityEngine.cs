@@ -200,8 +200,9 @@ public static class Input
     // The frame's input: a tap (finger 0, mouse button 0), whether it is on a UI button, the keys by name.
     public static bool tap, overUI;
     public static readonly HashSet<string> keys = new HashSet<string>();
-    public static bool GetMouseButtonDown(int button) => button == 0 && tap;
-    public static Touch GetTouch(int index) => new Touch { fingerId = index };
+    public static int touchCount => tap ? 1 : 0;
+    public static bool GetMouseButtonDown(int button) => button == 0 && tap || keys.Contains("mouse" + button);
+    public static Touch GetTouch(int index) => index < touchCount ? new Touch { fingerId = index } : throw new ArgumentException();
     public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLower());
     public static bool GetKeyDown(string name) => keys.Contains(name);
 }

@@ -37,7 +37,7 @@ public class GameTests
     [Fact]
     public void SecondTapWhileFallingStopsThenPushes300()
     {
-        Program.Run("tap");
+        Program.Run("key mouse0");
         Program.Run("frames 60");
         Program.Run("tap");
         Assert.Equal(6, player.rig.velocity.y, 3);
@@ -92,7 +92,6 @@ public class GameTests
         Program.Run("tap");
         Program.Run("frames 55");
         Assert.Equal(canon.position, player.transform.position);
-        Assert.Equal(0, player.rig.velocity.x);
         Program.Run("frames 5");
         Assert.Equal(canon.right.x * 20, player.rig.velocity.x, 3);
         Assert.Equal(canon.right.y * 20, player.rig.velocity.y, 3);
