@@ -201,7 +201,7 @@ public static class Input
     public static bool tap, overUI;
     public static readonly HashSet<string> keys = new HashSet<string>();
     public static int touchCount => tap ? 1 : 0;
-    public static bool GetMouseButtonDown(int button) => button == 0 && tap || keys.Contains("mouse" + button);
+    public static bool GetMouseButtonDown(int button) => button == 0 && tap || GetKeyDown("mouse" + button);
     public static Touch GetTouch(int index) => index < touchCount ? new Touch { fingerId = index } : throw new ArgumentException();
     public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLower());
     public static bool GetKeyDown(string name) => keys.Contains(name);
