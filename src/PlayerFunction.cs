@@ -65,8 +65,8 @@ public class PlayerFunction : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                // Uses the first touch's finger id so that taps landing on UI buttons do not also
-                // jump.
+                // Uses the first touch's finger id, or the mouse's (-1) with no touch, so that taps
+                // landing on UI buttons do not also jump.
                 if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 {
                     // One tap jumps; a second tap in the air jumps again; both flags stay set

@@ -44,7 +44,6 @@ public class Object
     public static GameObject Instantiate(GameObject original)
     {
         GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
-        copy.transform.position = original.transform.position;
         copy.transform.rotation = original.transform.rotation;
         return copy;
     }
