@@ -144,9 +144,7 @@ public class PlayerFunction : MonoBehaviour
         else if (other.gameObject.tag == Constants.WHEEL)
         {
             // The camera eases over 2 seconds to a fixed offset of (6, 2, -15) from the wheel.
-            Vector3 temp = other.gameObject.transform.position + new Vector3(6, 2, -15);
-
-            iTween.MoveTo(Kamera, temp, 2f);
+            iTween.MoveTo(Kamera, other.gameObject.transform.position + new Vector3(6, 2, -15), 2f);
 
             isClicked = false;
             isSecondClicked = false;
@@ -165,9 +163,7 @@ public class PlayerFunction : MonoBehaviour
         }
         else if (other.gameObject.tag == Constants.CANON)
         {
-            Vector3 temp = other.gameObject.transform.position + new Vector3(6, 2, -15);
-
-            iTween.MoveTo(Kamera, temp, 2f);
+            iTween.MoveTo(Kamera, other.gameObject.transform.position + new Vector3(6, 2, -15), 2f);
 
             // Both flags are set so taps cannot jump out of the cannon; only a wheel landing
             // clears them.
