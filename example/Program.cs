@@ -29,9 +29,9 @@ public static class Program
         GameObject audio = new GameObject("AudioManager");
         audio.AddComponent<AudioSource>();
         AudioManager manager = audio.AddComponent<AudioManager>();
-        foreach (var clip in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+        foreach (var field in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
         {
-            clip.SetValue(manager, new AudioClip { name = clip.Name });
+            field.SetValue(manager, new AudioClip { name = field.Name });
         }
         new GameObject("Screenshot").AddComponent<Screenshot>();
 
