@@ -92,6 +92,7 @@ public class GameTests
         Program.Run("tap");
         Program.Run("frames 55");
         Assert.Equal(canon.position, player.transform.position);
+        Assert.Equal(0, player.rig.velocity.x);
         Program.Run("frames 5");
         Assert.Equal(canon.right.x * 20, player.rig.velocity.x, 3);
         Assert.Equal(canon.right.y * 20, player.rig.velocity.y, 3);
